@@ -4,7 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Web;
 using System.Web.Mvc;
-using System.Data.SqlClient;
+using System.Data.SQLite;
 
 namespace Jalvitec.Controllers
 {
@@ -421,10 +421,10 @@ namespace Jalvitec.Controllers
 
 
 
-            string connectionString = @"Data Source=(LocalDB)\v11.0;AttachDbFilename=D:\Files\6th Semester\Enterprise Application Development\Final Poject\TermProject\Jalvitec\App_Data\Database.mdf;Integrated Security=True";
-            SqlConnection connection = new SqlConnection(connectionString);
+            string connectionString = ed.Database.Connection.ConnectionString;
+            SQLiteConnection connection = new SQLiteConnection(connectionString);
             string query = "insert into Photo(FileName, F1, F2, F3, ModelName) Values(@FileName, @F1, @F2, @F3, @ModelName)";
-            SqlCommand command = new SqlCommand(query, connection);
+            SQLiteCommand command = new SQLiteCommand(query, connection);
             command.Parameters.AddWithValue("@FileName", sendName ?? "");
             command.Parameters.AddWithValue("@F1", sendName1 ?? "");
             command.Parameters.AddWithValue("@F2", sendName2 ?? "");

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using System.Data.SQLite;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -179,12 +179,12 @@ namespace Jalvitec.Controllers
             // The cart rows are read into a list before the delete below runs, so the checkout
             // view still shows what was bought. Moving this line after the delete would show an
             // empty list.
-            string connectionString = @"Data Source=(LocalDB)\v11.0;AttachDbFilename=D:\Files\6th Semester\Enterprise Application Development\Final Poject\TermProject\Jalvitec\App_Data\Database.mdf;Integrated Security=True";
-            SqlConnection conn = new SqlConnection(connectionString);
+            string connectionString = model.Database.Connection.ConnectionString;
+            SQLiteConnection conn = new SQLiteConnection(connectionString);
             // Only rows whose person matches the session email are removed, so other customers'
             // carts stay untouched.
             string DeleteEmp = "Delete from Cart where person=@person";
-            SqlCommand cmd = new SqlCommand(DeleteEmp, conn);
+            SQLiteCommand cmd = new SQLiteCommand(DeleteEmp, conn);
             cmd.Parameters.AddWithValue("@person", Session["email"].ToString());
             conn.Open();
             cmd.ExecuteNonQuery();

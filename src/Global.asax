@@ -1,0 +1,1 @@
+<%@ Application Inherits="Jalvitec.MvcApplication" Language="C#" %>

@@ -1,0 +1,7 @@
+namespace Jalvitec.Models
+{
+    public interface IItemRepository
+    {
+        void save(Item item);
+    }
+}

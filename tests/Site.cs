@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using Xunit;
+
+namespace Jalvitec.Tests
+{
+    /// <summary>
+    /// One visitor of the running site (test.sh starts it), with its own session cookie.
+    /// </summary>
+    public class Site
+    {
+        readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() })
+        {
+            BaseAddress = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8081/")
+        };
+
+        public static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        public string Get(string path)
+        {
+            return Read(http.GetAsync(path).Result);
+        }
+
+        public string Post(string path, params string[] nameValues)
+        {
+            var fields = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                fields.Add(new KeyValuePair<string, string>(nameValues[i], nameValues[i + 1]));
+            }
+            return Read(http.PostAsync(path, new FormUrlEncodedContent(fields)).Result);
+        }
+
+        /// <summary>Stocks an item through Admin/ValidateStock, with one photo file when photo is given.</summary>
+        public string AddItem(string name, string model, int price, string company, string type, string photo = null)
+        {
+            var form = new MultipartFormDataContent();
+            form.Add(new StringContent(name), "Name");
+            form.Add(new StringContent(model), "Model");
+            form.Add(new StringContent(price.ToString()), "Price");
+            form.Add(new StringContent("5"), "Quantity");
+            form.Add(new StringContent(company), "Company");
+            form.Add(new StringContent(type), "Type");
+            if (photo != null)
+            {
+                form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "photo", photo);
+            }
+            return Read(http.PostAsync("Admin/ValidateStock", form).Result);
+        }
+
+        static string Read(HttpResponseMessage response)
+        {
+            string body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, body);
+            return body;
+        }
+    }
+}
