@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Jalvitec.Tests
@@ -6,14 +5,6 @@ namespace Jalvitec.Tests
     public class AdminTests
     {
         readonly Site site = new Site();
-
-        /// <summary>The id in the admin's Remove link of the item with this name in Admin/GetFood.</summary>
-        string IdOf(string name)
-        {
-            var match = Regex.Match(site.Get("Admin/GetFood"), "<td>" + name + "</td>.*?RemoveItem/(\\d+)", RegexOptions.Singleline);
-            Assert.True(match.Success, name + " is not in stock");
-            return match.Groups[1].Value;
-        }
 
         [Fact]
         public void PagesLinkTheAdminJobs()
@@ -72,7 +63,7 @@ namespace Jalvitec.Tests
         {
             string name = Site.Unique("Lamp"), model = Site.Unique("M"), renamed = Site.Unique("Lantern");
             site.AddItem(name, model, 70, "Haier", "Home");
-            string id = IdOf(name);
+            string id = site.IdOf("Admin/GetFood", name, "RemoveItem");
             Assert.Contains("value=\"" + model + "\"", site.Get("Admin/EditQuantity/" + id));
             Assert.Contains("The item was updated", site.Post("Admin/ChangeQuantity", "Model", model, "Quantity", "42"));
             Assert.Contains("The item was updated", site.Post("Admin/ChangePrice", "Model", model, "Price", "75"));
@@ -95,8 +86,8 @@ namespace Jalvitec.Tests
             site.AddItem(withRow, Site.Unique("M"), 20, "Pel", "Home");
             // An item stocked without a model gets a Photo row under the empty model name, not its own.
             site.AddItem(withoutRow, "", 20, "Pel", "Home");
-            Assert.Contains("it had no photos", site.Get("Admin/RemoveItem/" + IdOf(withoutRow)));
-            Assert.Contains("The item and its photos were removed", site.Get("Admin/RemoveItem/" + IdOf(withRow)));
+            Assert.Contains("it had no photos", site.Get("Admin/RemoveItem/" + site.IdOf("Admin/GetFood", withoutRow, "RemoveItem")));
+            Assert.Contains("The item and its photos were removed", site.Get("Admin/RemoveItem/" + site.IdOf("Admin/GetFood", withRow, "RemoveItem")));
             string list = site.Get("Admin/GetHomePel");
             Assert.DoesNotContain(withRow, list);
             Assert.DoesNotContain(withoutRow, list);

@@ -7,14 +7,6 @@ namespace Jalvitec.Tests
     {
         readonly Site site = new Site();
 
-        /// <summary>The first id in a link to this action next to the item named in that page's rows.</summary>
-        string IdOf(string page, string name, string action)
-        {
-            var match = Regex.Match(site.Get(page), "<td>" + name + "</td>.*?" + action + "/(\\d+)", RegexOptions.Singleline);
-            Assert.True(match.Success, name + " is not in " + page);
-            return match.Groups[1].Value;
-        }
-
         [Fact]
         public void PagesShowTheLayoutAndLinkTheThreeTypes()
         {
@@ -109,10 +101,10 @@ namespace Jalvitec.Tests
             site.AddItem(kept, Site.Unique("M"), 40, "Haier", "Home");
             site.AddItem(removed, Site.Unique("M"), 45, "Haier", "Home");
             Assert.Contains("Shop by type", site.Post("Account/Login", "Email", Site.Unique("buyer") + "@example.com"));
-            Assert.Contains("href=\"/Home/ViewCart\"", site.Get("Home/AddCart/" + IdOf("Home/AllItems", kept, "AddCart")));
-            site.Get("Home/AddCart/" + IdOf("Home/AllItems", removed, "AddCart"));
+            Assert.Contains("href=\"/Home/ViewCart\"", site.Get("Home/AddCart/" + site.IdOf("Home/AllItems", kept, "AddCart")));
+            site.Get("Home/AddCart/" + site.IdOf("Home/AllItems", removed, "AddCart"));
             Assert.Contains("<h2>Not found</h2>", site.Get("Home/AddCart/0"));
-            string row = IdOf("Home/ViewCart", removed, "RemoveItem");
+            string row = site.IdOf("Home/ViewCart", removed, "RemoveItem");
             Assert.Contains("<h2>Not found</h2>", new Site().Get("Home/RemoveItem/" + row));
             Assert.Contains(removed, site.Get("Home/ViewCart"));
             Assert.Contains("removed from your cart", site.Get("Home/RemoveItem/" + row));
@@ -128,7 +120,7 @@ namespace Jalvitec.Tests
             string name = Site.Unique("Heater");
             site.AddItem(name, Site.Unique("M"), 60, "Dawlance", "Home");
             site.Post("Account/Login", "Email", Site.Unique("leaver") + "@example.com");
-            site.Get("Home/AddCart/" + IdOf("Home/AllItems", name, "AddCart"));
+            site.Get("Home/AddCart/" + site.IdOf("Home/AllItems", name, "AddCart"));
             Assert.Contains(name, site.Get("Home/ViewCart"));
             Assert.Contains("<h2>Login</h2>", site.Get("Home/Logout"));
             Assert.DoesNotContain(name, site.Get("Home/ViewCart"));

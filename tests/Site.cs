@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Jalvitec.Tests
@@ -34,6 +35,14 @@ namespace Jalvitec.Tests
                 fields.Add(new KeyValuePair<string, string>(nameValues[i], nameValues[i + 1]));
             }
             return Read(http.PostAsync(path, new FormUrlEncodedContent(fields)).Result);
+        }
+
+        /// <summary>The first id in a link to this action next to the item named in that page's rows.</summary>
+        public string IdOf(string page, string name, string action)
+        {
+            var match = Regex.Match(Get(page), "<td>" + name + "</td>.*?" + action + "/(\\d+)", RegexOptions.Singleline);
+            Assert.True(match.Success, name + " is not in " + page);
+            return match.Groups[1].Value;
         }
 
         /// <summary>Stocks an item through Admin/ValidateStock, with one photo file when photo is given.</summary>
