@@ -14,6 +14,8 @@ namespace Jalvitec.Controllers
         private string sendName1;
         private string sendName2;
         private string sendName3;
+        // Only image files are stored, so nothing the server would run lands in ~/Images.
+        private static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
 
         private IItemRepository repo;
 
@@ -330,7 +332,11 @@ namespace Jalvitec.Controllers
             }
             catch (Exception)
             {
-                ;
+                // A price that is not a whole number shows the form again, unsaved.
+                if (item != null)
+                {
+                    return RedirectToAction("EditPrice", new { id = item.Id });
+                }
             }
             if (item == null)
             {
@@ -374,9 +380,9 @@ namespace Jalvitec.Controllers
         {
             HttpPostedFileBase file = Request.Files["photo"];
             string destFolder = "~/Images";
-            if (file != null && file.ContentLength > 0)
+            if (file != null && file.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(file.FileName).ToLower()))
             {
-                string fname = Path.GetFileName(file.FileName);
+                string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(file.FileName);
                 sendName = fname;
                 string targetfile = Path.Combine(Server.MapPath(destFolder), fname);
                 file.SaveAs(targetfile);
@@ -386,9 +392,9 @@ namespace Jalvitec.Controllers
      
             HttpPostedFileBase photo1 = Request.Files["photo1"];
             string destFolder1 = "~/Images";
-            if (photo1 != null && photo1.ContentLength > 0)
+            if (photo1 != null && photo1.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo1.FileName).ToLower()))
             {
-                string fname = Path.GetFileName(photo1.FileName);
+                string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo1.FileName);
                 sendName1 = fname;
                 string targetfile = Path.Combine(Server.MapPath(destFolder1), fname);
                 photo1.SaveAs(targetfile);
@@ -398,9 +404,9 @@ namespace Jalvitec.Controllers
 
             HttpPostedFileBase photo2 = Request.Files["photo2"];
             string destFolder2 = "~/Images";
-            if (photo2 != null && photo2.ContentLength > 0)
+            if (photo2 != null && photo2.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo2.FileName).ToLower()))
             {
-                string fname = Path.GetFileName(photo2.FileName);
+                string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo2.FileName);
                 sendName2 = fname;
                 string targetfile = Path.Combine(Server.MapPath(destFolder2), fname);
                 photo2.SaveAs(targetfile);
@@ -410,9 +416,9 @@ namespace Jalvitec.Controllers
 
             HttpPostedFileBase photo3 = Request.Files["photo3"];
             string destFolder3 = "~/Images";
-            if (photo3 != null && photo3.ContentLength > 0)
+            if (photo3 != null && photo3.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo3.FileName).ToLower()))
             {
-                string fname = Path.GetFileName(photo3.FileName);
+                string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo3.FileName);
                 sendName3 = fname;
                 string targetfile = Path.Combine(Server.MapPath(destFolder3), fname);
                 photo3.SaveAs(targetfile);

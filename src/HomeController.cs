@@ -38,10 +38,12 @@ namespace Jalvitec.Controllers
         {
             string p1=Request["inp1"];
             string p2=Request["inp2"];
-            // Both inputs must be integer strings. Parsing happens outside the try, so a blank or
-            // non-numeric value throws rather than redirecting to NoItem.
-            int price1 = int.Parse(p1);
-            int price2 = int.Parse(p2);
+            // Both inputs must be integer strings. A blank or non-numeric value redirects to NoItem.
+            int price1, price2;
+            if (!int.TryParse(p1, out price1) || !int.TryParse(p2, out price2))
+            {
+                return RedirectToAction("NoItem");
+            }
             // Both bounds are inclusive. With inp1=100 and inp2=500, items priced 100 and 500 both
             // match.
             var list=ed.Items.Where(i => i.Price >= price1 && i.Price <= price2);
@@ -158,6 +160,10 @@ namespace Jalvitec.Controllers
                 return RedirectToAction("NotFound");
             }
             
+            if (Session["email"] == null)
+            {
+                return RedirectToAction("Login", "Account");
+            }
             Cart cart = new Cart();
             cart.ItemName = item.Name;
             cart.ItemModel = item.Model;
@@ -185,7 +191,7 @@ namespace Jalvitec.Controllers
             // carts stay untouched.
             string DeleteEmp = "Delete from Cart where person=@person";
             SQLiteCommand cmd = new SQLiteCommand(DeleteEmp, conn);
-            cmd.Parameters.AddWithValue("@person", Session["email"].ToString());
+            cmd.Parameters.AddWithValue("@person", person);
             conn.Open();
             cmd.ExecuteNonQuery();
             conn.Close();

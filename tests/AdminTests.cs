@@ -35,12 +35,16 @@ namespace Jalvitec.Tests
         [Fact]
         public void StockedItemIsListedWithItsPhoto()
         {
-            string name = Site.Unique("Fridge");
+            string name = Site.Unique("Fridge"), sameFileName = Site.Unique("Freezer"), notImage = Site.Unique("Cooler");
             string photo = Site.Unique("fridge") + ".jpg";
             Assert.Contains("<h2>Add stock</h2>", site.AddItem(name, Site.Unique("M"), 900, "Dawlance", "Food", photo));
+            site.AddItem(sameFileName, Site.Unique("M"), 900, "Dawlance", "Food", photo);
+            site.AddItem(notImage, Site.Unique("M"), 900, "Dawlance", "Food", "notes.txt");
             Assert.Contains("<td>" + name + "</td>", site.Get("Admin/GetFood"));
-            Assert.Contains("src=\"/Images/" + photo + "\"", site.Get("Admin/GetFoodDawlance"));
-            Assert.NotEmpty(site.Get("Images/" + photo));
+            string list = site.Get("Admin/GetFoodDawlance");
+            Assert.Equal(name, site.Get(Site.PhotoOf(list, name)));
+            Assert.Equal(sameFileName, site.Get(Site.PhotoOf(list, sameFileName)));
+            Assert.Null(Site.PhotoOf(list, notImage));
         }
 
         [Fact]
@@ -66,6 +70,7 @@ namespace Jalvitec.Tests
             string id = site.IdOf("Admin/GetFood", name, "RemoveItem");
             Assert.Contains("value=\"" + model + "\"", site.Get("Admin/EditQuantity/" + id));
             Assert.Contains("The item was updated", site.Post("Admin/ChangeQuantity", "Model", model, "Quantity", "42"));
+            Assert.Contains("Edit price of", site.Post("Admin/ChangePrice", "Model", model, "Price", "seventy"));
             Assert.Contains("The item was updated", site.Post("Admin/ChangePrice", "Model", model, "Price", "75"));
             Assert.Contains("The item was updated", site.Post("Admin/ChangeName", "Model", model, "Name", renamed));
             Assert.Contains("<td>" + renamed + "</td><td>" + model + "</td><td>75</td><td>42</td>", site.Get("Admin/GetHomeHaier"));

@@ -52,6 +52,7 @@ namespace Jalvitec.Tests
             Assert.Contains(high, found);
             Assert.DoesNotContain(below, found);
             Assert.DoesNotContain(above, found);
+            Assert.Contains("No item was found", site.Post("Home/SearchPrice", "inp1", "", "inp2", "31003"));
         }
 
         [Fact]
@@ -78,7 +79,7 @@ namespace Jalvitec.Tests
             string model = Site.Unique("M"), photo = Site.Unique("p") + ".jpg";
             site.AddItem(Site.Unique("Radio"), model, 30, "Pel", "Home", photo);
             string slider = site.Get("Home/Slider?inp=" + model);
-            Assert.Contains("src=\"/Images/" + photo + "\"", slider);
+            Assert.Contains("_" + photo + "\"", slider);
             Assert.Single(Regex.Matches(slider, "<img "));
         }
 
@@ -100,8 +101,11 @@ namespace Jalvitec.Tests
             string kept = Site.Unique("Fan"), removed = Site.Unique("Iron");
             site.AddItem(kept, Site.Unique("M"), 40, "Haier", "Home");
             site.AddItem(removed, Site.Unique("M"), 45, "Haier", "Home");
+            string keptId = site.IdOf("Home/AllItems", kept, "AddCart");
+            Assert.Contains("<h2>Login</h2>", site.Get("Home/AddCart/" + keptId));
+            Assert.DoesNotContain("<td>", site.Get("Home/CheckOut"));
             Assert.Contains("Shop by type", site.Post("Account/Login", "Email", Site.Unique("buyer") + "@example.com"));
-            Assert.Contains("href=\"/Home/ViewCart\"", site.Get("Home/AddCart/" + site.IdOf("Home/AllItems", kept, "AddCart")));
+            Assert.Contains("href=\"/Home/ViewCart\"", site.Get("Home/AddCart/" + keptId));
             site.Get("Home/AddCart/" + site.IdOf("Home/AllItems", removed, "AddCart"));
             Assert.Contains("<h2>Not found</h2>", site.Get("Home/AddCart/0"));
             string row = site.IdOf("Home/ViewCart", removed, "RemoveItem");

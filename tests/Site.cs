@@ -45,7 +45,14 @@ namespace Jalvitec.Tests
             return match.Groups[1].Value;
         }
 
-        /// <summary>Stocks an item through Admin/ValidateStock, with one photo file when photo is given.</summary>
+        /// <summary>The path of the photo shown in the row of the item named, or null when that row has none.</summary>
+        public static string PhotoOf(string page, string name)
+        {
+            var match = Regex.Match(page, "<td>" + name + "</td>((?!</tr>).)*?src=\"/(Images/[^\"]+)\"", RegexOptions.Singleline);
+            return match.Success ? match.Groups[2].Value : null;
+        }
+
+        /// <summary>Stocks an item through Admin/ValidateStock, with one photo file (holding the name) when photo is given.</summary>
         public string AddItem(string name, string model, int price, string company, string type, string photo = null)
         {
             var form = new MultipartFormDataContent();
@@ -57,7 +64,7 @@ namespace Jalvitec.Tests
             form.Add(new StringContent(type), "Type");
             if (photo != null)
             {
-                form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "photo", photo);
+                form.Add(new StringContent(name), "photo", photo);
             }
             return Read(http.PostAsync("Admin/ValidateStock", form).Result);
         }
