@@ -391,36 +391,33 @@ namespace Jalvitec.Controllers
 
      
             HttpPostedFileBase photo1 = Request.Files["photo1"];
-            string destFolder1 = "~/Images";
             if (photo1 != null && photo1.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo1.FileName).ToLower()))
             {
                 string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo1.FileName);
                 sendName1 = fname;
-                string targetfile = Path.Combine(Server.MapPath(destFolder1), fname);
+                string targetfile = Path.Combine(Server.MapPath(destFolder), fname);
                 photo1.SaveAs(targetfile);
 
             }
 
 
             HttpPostedFileBase photo2 = Request.Files["photo2"];
-            string destFolder2 = "~/Images";
             if (photo2 != null && photo2.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo2.FileName).ToLower()))
             {
                 string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo2.FileName);
                 sendName2 = fname;
-                string targetfile = Path.Combine(Server.MapPath(destFolder2), fname);
+                string targetfile = Path.Combine(Server.MapPath(destFolder), fname);
                 photo2.SaveAs(targetfile);
 
             }
 
 
             HttpPostedFileBase photo3 = Request.Files["photo3"];
-            string destFolder3 = "~/Images";
             if (photo3 != null && photo3.ContentLength > 0 && imageTypes.Contains(Path.GetExtension(photo3.FileName).ToLower()))
             {
                 string fname = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(photo3.FileName);
                 sendName3 = fname;
-                string targetfile = Path.Combine(Server.MapPath(destFolder3), fname);
+                string targetfile = Path.Combine(Server.MapPath(destFolder), fname);
                 photo3.SaveAs(targetfile);
 
             }

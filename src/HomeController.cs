@@ -27,8 +27,7 @@ namespace Jalvitec.Controllers
         }
         public ActionResult SearchByCompany()
         {
-            var item = ed.Companies.ToList();
-            return View(item);
+            return View(ed.Companies.ToList());
         }
         public ActionResult Search()
         {
@@ -75,41 +74,41 @@ namespace Jalvitec.Controllers
         public ActionResult SearchForCompany() 
         {
            string name= Request["Input"];
-           List<Item> itemss = null;
+           List<Item> items = null;
            try
            {
-               itemss = ed.Items.Select(x => x).Where(x => x.Name.Contains(name)).ToList();  
+               items = ed.Items.Where(x => x.Name.Contains(name)).ToList();  
            }
            catch (Exception e) { }
 
-           if (itemss == null)
+           if (items == null)
            {
                return RedirectToAction("NoItem");
            }
            var pic = ed.Photos.ToList();
            ViewBag.PhotoList = pic;
-           return View(itemss);	
+           return View(items);	
         }
         public ActionResult SearchForAll() 
         {
             string name = Request["Input"];
             string company = Request["Comp"];
-            List<Item> itemss = null;
+            List<Item> items = null;
             try
             {
                 // The name only has to contain the input, but the company must match exactly. Both
                 // conditions must hold.
-                itemss = ed.Items.Select(x => x).Where(x => x.Name.Contains(name) && x.Company.Equals(company)).ToList();
+                items = ed.Items.Where(x => x.Name.Contains(name) && x.Company.Equals(company)).ToList();
             }
             catch (Exception e) { }
 
-            if (itemss == null)
+            if (items == null)
             {
                 return RedirectToAction("NoItem");
             }
             var pic = ed.Photos.ToList();
             ViewBag.PhotoList = pic;
-            return View(itemss);
+            return View(items);
         }
         public ActionResult NoItem()
         {
@@ -117,8 +116,8 @@ namespace Jalvitec.Controllers
         }
         public ActionResult SearchByNameCompany() 
         {
-            string name = Request["inp"];
-            ViewBag.company = name;
+            string company = Request["inp"];
+            ViewBag.company = company;
             return View();
         }
         public ActionResult SearchByName()
@@ -189,8 +188,8 @@ namespace Jalvitec.Controllers
             SQLiteConnection conn = new SQLiteConnection(connectionString);
             // Only rows whose person matches the session email are removed, so other customers'
             // carts stay untouched.
-            string DeleteEmp = "Delete from Cart where person=@person";
-            SQLiteCommand cmd = new SQLiteCommand(DeleteEmp, conn);
+            string query = "Delete from Cart where person=@person";
+            SQLiteCommand cmd = new SQLiteCommand(query, conn);
             cmd.Parameters.AddWithValue("@person", person);
             conn.Open();
             cmd.ExecuteNonQuery();
